@@ -1,0 +1,37 @@
+#!/usr/bin/env bash
+# Builds both programs, starts the stand-in for the calling application, dials through the real
+# callCommunicator.exe and checks what the stand-in printed.
+set -u
+cd "$(dirname "$0")/.."
+dotnet build -v q src/callCommunicator/callCommunicator.csproj || exit 1
+dotnet build -v q stubs/CallingApplication/CallingApplication.csproj || exit 1
+out=$(mktemp)
+mono stubs/CallingApplication/bin/Debug/net48/CallingApplication.exe > "$out" &
+stub=$!
+trap 'kill $stub; rm -f "$out"' EXIT
+for i in $(seq 100); do grep -q listening "$out" && break; sleep 0.1; done
+passed=0
+failed=0
+# dial WANT ARGS...: runs callCommunicator.exe with ARGS; the stand-in's new lines, each ended by
+# ';', must be WANT
+dial()
+{
+    local before got rc
+    local want=$1
+    shift
+    before=$(wc -l < "$out")
+    mono src/callCommunicator/bin/Debug/net48/callCommunicator.exe "$@"
+    rc=$?
+    got=$(tail -n +$((before + 1)) "$out" | tr '\n' ';')
+    if [ $rc -eq 0 ] && [ "$got" = "$want" ]; then
+        passed=$((passed + 1))
+    else
+        failed=$((failed + 1))
+        echo "FAIL: ($*) exit $rc, got '$got', want '$want'"
+    fi
+}
+dial "0074951234567;" "+7 (495)" "123-45-67"
+dial "00442079460000;" "tel:%2" "B44-20-7946-0000"
+dial ""
+echo "$passed passed, $failed failed"
+[ $failed -eq 0 ]
