@@ -33,5 +33,21 @@ dial()
 dial "0074951234567;" "+7 (495)" "123-45-67"
 dial "00442079460000;" "tel:%2" "B44-20-7946-0000"
 dial ""
+# Numbers dialled at the same moment must all arrive.
+before=$(wc -l < "$out")
+pids=""
+for n in 0 1 2 3 4 5 6 7 8 9; do
+    mono src/callCommunicator/bin/Debug/net48/callCommunicator.exe "+7 495 123-45-6$n" &
+    pids="$pids $!"
+done
+wait $pids
+got=$(tail -n +$((before + 1)) "$out" | sort | tr '\n' ';')
+want=$(seq -f '00749512345%g;' 60 69 | tr -d '\n')
+if [ "$got" = "$want" ]; then
+    passed=$((passed + 1))
+else
+    failed=$((failed + 1))
+    echo "FAIL: at once, got '$got', want '$want'"
+fi
 echo "$passed passed, $failed failed"
 [ $failed -eq 0 ]

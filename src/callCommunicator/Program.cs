@@ -27,7 +27,7 @@ namespace callCommunicator
             {
                 // This channel is registered for the outgoing remoting call and unregistered once
                 // the call returns.
-                IpcChannel ipcChannel = new IpcChannel("myClient");
+                IpcChannel ipcChannel = new IpcChannel();
                 ChannelServices.RegisterChannel(ipcChannel, false);
 
                 System.Text.StringBuilder par_str = new System.Text.StringBuilder();
