@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Security.Principal;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
@@ -45,9 +44,7 @@ namespace callCommunicator
                 // На всякий случай, фильтруем все что не цифры
                 System.Text.StringBuilder phone_number = new System.Text.StringBuilder();
 
-                char[] cphn = ph_number.ToArray<char>();
-
-                foreach (char phn in cphn)
+                foreach (char phn in ph_number)
                 {
                     if (Char.IsDigit(phn))
                         phone_number.Append(phn);
