@@ -44,11 +44,11 @@ namespace callCommunicator
                 // На всякий случай, фильтруем все что не цифры
                 System.Text.StringBuilder phone_number = new System.Text.StringBuilder();
 
-                foreach (char phn in ph_number)
+                foreach (char character in ph_number)
                 {
-                    if (Char.IsDigit(phn))
-                        phone_number.Append(phn);
-                    else if (phn == '+')
+                    if (Char.IsDigit(character))
+                        phone_number.Append(character);
+                    else if (character == '+')
                         phone_number.Append("00");
                 }
 
