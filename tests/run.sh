@@ -12,6 +12,16 @@ trap 'kill $stub; rm -f "$out"' EXIT
 for i in $(seq 100); do grep -q listening "$out" && break; sleep 0.1; done
 passed=0
 failed=0
+# verdict WHAT GOT WANT [RC]: counts a pass when GOT is WANT and RC, if given, is 0
+verdict()
+{
+    if [ "${4:-0}" -eq 0 ] && [ "$2" = "$3" ]; then
+        passed=$((passed + 1))
+    else
+        failed=$((failed + 1))
+        echo "FAIL: $1, got '$2', want '$3'"
+    fi
+}
 # dial WANT ARGS...: runs callCommunicator.exe with ARGS; the stand-in's new lines, each ended by
 # ';', must be WANT
 dial()
@@ -23,12 +33,7 @@ dial()
     mono src/callCommunicator/bin/Debug/net48/callCommunicator.exe "$@"
     rc=$?
     got=$(tail -n +$((before + 1)) "$out" | tr '\n' ';')
-    if [ $rc -eq 0 ] && [ "$got" = "$want" ]; then
-        passed=$((passed + 1))
-    else
-        failed=$((failed + 1))
-        echo "FAIL: ($*) exit $rc, got '$got', want '$want'"
-    fi
+    verdict "($*) exit $rc" "$got" "$want" $rc
 }
 dial "0074951234567;" "+7 (495)" "123-45-67"
 dial "00442079460000;" "tel:%2" "B44-20-7946-0000"
@@ -43,11 +48,6 @@ done
 wait $pids
 got=$(tail -n +$((before + 1)) "$out" | sort | tr '\n' ';')
 want=$(seq -f '00749512345%g;' 60 69 | tr -d '\n')
-if [ "$got" = "$want" ]; then
-    passed=$((passed + 1))
-else
-    failed=$((failed + 1))
-    echo "FAIL: at once, got '$got', want '$want'"
-fi
+verdict "at once" "$got" "$want"
 echo "$passed passed, $failed failed"
 [ $failed -eq 0 ]
